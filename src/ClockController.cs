@@ -130,8 +130,8 @@ public class ClockController : MonoBehaviour {
 
     static void MessTheTickTockArray(AudioClip[] TickTockArray) {
         for (int i = TickTockArray.Length - 1; i > 0; i--) {
-            // The int overload excludes i, so each slot always swaps with an earlier one.
-            int j = Random.Range(0, i);
+            // The int overload excludes its upper bound, so i + 1 lets a slot keep its clip.
+            int j = Random.Range(0, i + 1);
             var tmp = TickTockArray[i];
             TickTockArray[i] = TickTockArray[j];
             TickTockArray[j] = tmp;

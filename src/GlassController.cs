@@ -77,9 +77,8 @@ public class GlassController : MonoBehaviour {
 	public void EmptyGlass(){
 		Vector3 cur = transform.rotation.eulerAngles;
 		
-		// DeltaAngle returns a signed value in -180..180, so only a tilt on one side passes the 90
-		// degree test.
-		if(Mathf.DeltaAngle(cur.x,0) > 90 || Mathf.DeltaAngle(cur.z,0) > 90) {
+		// DeltaAngle is signed, so its size is tested: a tilt past 90 degrees either way spills.
+		if(Mathf.Abs(Mathf.DeltaAngle(cur.x,0)) > 90 || Mathf.Abs(Mathf.DeltaAngle(cur.z,0)) > 90) {
 			var keep = Instantiate(m_boozeBall,m_SpillPoint.transform.position,Quaternion.identity) as GameObject;
 			keep.GetComponent<BoozeBalls>().sway = sway;
 			// Count goes down per spilled ball, so spilling stops when the poured count is used

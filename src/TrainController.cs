@@ -28,18 +28,18 @@ public class TrainController : MonoBehaviour {
 	}
 
 	public void MakeTrainKGo() {
-		// trainIsRunning is never set to true here, so a second call starts another coroutine
-		// alongside the first.
+		// trainIsRunning holds while PlayTrain runs, so a call during a train is ignored.
 		if(!trainIsRunning) {
 			m_timeKeeper = 0;
-			StartCoroutine(PlayTrain());
 			// Stops any running shake before the approach shake begins.
 			Camera.main.GetComponent<CameraShake>().StopShake();
+			StartCoroutine(PlayTrain());
 		}
 
 	}
 
 	IEnumerator PlayTrain(){
+		trainIsRunning = true;
 		m_trainMakeSound.PlayOneShot(trainSoundApproach);
 		Camera.main.GetComponent<CameraShake>().ShakeCamera(Random.Range(approachPowerMinMax.x,approachPowerMinMax.y),trainSoundApproach.length);
 
@@ -55,5 +55,6 @@ public class TrainController : MonoBehaviour {
 		m_trainMakeSound.PlayOneShot(trainsoundPassed);
 		Camera.main.GetComponent<CameraShake>().ShakeCamera(Random.Range(passedPowerMinMax.x,passedPowerMinMax.y),trainsoundPassed.length);
 		yield return new WaitForSeconds(trainsoundPassed.length);
+		trainIsRunning = false;
 	}
 }
