@@ -61,7 +61,7 @@ namespace UnityEngine {
 
         internal static IEnumerable<GameObject> Active() => objects.Where(g => g.activeInHierarchy).ToList();
 
-        static IEnumerable<T> ActiveComponents<T>() => Active().SelectMany(g => g.components).OfType<T>().ToList();
+        internal static IEnumerable<T> ActiveComponents<T>() => Active().SelectMany(g => g.components).OfType<T>().ToList();
 
         internal static GameObject Instantiate(GameObject original) {
             var clones = new Dictionary<Object, Object>();
@@ -241,7 +241,7 @@ namespace UnityEngine {
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {
             hitInfo = new RaycastHit();
             direction = direction.normalized;
-            foreach (SphereCollider sphere in Engine.Active().SelectMany(g => g.GetComponents<SphereCollider>())) {
+            foreach (SphereCollider sphere in Engine.ActiveComponents<SphereCollider>()) {
                 if ((layerMask & 1 << sphere.gameObject.layer) == 0) continue;
                 Vector3 fromCenter = origin - sphere.transform.position;
                 float along = Vector3.Dot(fromCenter, direction);

@@ -33,9 +33,7 @@ namespace UnityEngine {
             return copy;
         }
 
-        public static T FindObjectOfType<T>() where T : Object {
-            return Engine.Active().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        }
+        public static T FindObjectOfType<T>() where T : Object => Engine.ActiveComponents<T>().FirstOrDefault();
     }
 
     public class GameObject : Object {

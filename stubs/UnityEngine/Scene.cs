@@ -9,7 +9,7 @@ namespace UnityEngine {
 
     public class Camera : Component {
         // The active camera tagged "MainCamera".
-        public static Camera main => Engine.Active().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c);
+        public static Camera main => Engine.ActiveComponents<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera");
     }
 
     public class Texture : Object { }
