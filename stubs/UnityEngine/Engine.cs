@@ -59,9 +59,9 @@ namespace UnityEngine {
             return g;
         }
 
-        internal static IEnumerable<GameObject> Active() => objects.Where(g => g.activeInHierarchy).ToList();
-
-        internal static IEnumerable<T> ActiveComponents<T>() => Active().SelectMany(g => g.components).OfType<T>().ToList();
+        internal static IEnumerable<T> ActiveComponents<T>() {
+            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+        }
 
         internal static GameObject Instantiate(GameObject original) {
             var clones = new Dictionary<Object, Object>();
