@@ -23,8 +23,8 @@ public class BoozeBalls : MonoBehaviour {
 
             Destroy(gameObject);
         }
-
-        if (transform.position.y < 0) {
+        // Destroy waits for the frame's end, so a ball past both limits fails only once.
+        else if (transform.position.y < 0) {
 
             if (sway != null) {
                 sway.SwallowFailure();

@@ -102,7 +102,8 @@ public class ClockController : MonoBehaviour {
         theTimeInSeconds = theTimeInSeconds + Time.deltaTime;
         time = TimeSpan.FromSeconds(theTimeInSeconds);
 
-        DateTime dt = DateTime.Parse(time.ToString());
+        // The format drops the day part, so past midnight the hands go round again.
+        DateTime dt = DateTime.Parse(time.ToString(@"hh\:mm\:ss"));
 
         // Hands are set from whole hours, minutes and seconds, so they step rather than sweep. The
         // hour hand ignores minutes. The z angle is negative so hands turn clockwise.

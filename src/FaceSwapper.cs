@@ -33,7 +33,7 @@ public class FaceSwapper : MonoBehaviour {
 	void Update () {
 	    
 
-        float HowLong = currentlyShowing.HowLong;
+        float HowLong = currentlyShowing != null ? currentlyShowing.HowLong : 0f;
         // A HowLong of zero or less falls back to 5 seconds.
         if (HowLong <= 0f) HowLong = 5f;
 

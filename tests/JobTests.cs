@@ -128,6 +128,10 @@ public class JobTests : Play {
         Then("run 250");
         Assert.True(faces.TimeShown > shownAt);
         Assert.Equal(State.HasAttention, faces.currentlyShowing.ShowWhen);
+        // With no face shown, none comes until her next state.
+        faces.currentlyShowing = null;
+        Assert.DoesNotContain("Exception", Then("run 1"));
+        Assert.Null(faces.currentlyShowing);
     }
 
     [Fact]
@@ -188,6 +192,10 @@ public class JobTests : Play {
         Assert.Equal(354, Named("SecondHand").localRotation.eulerAngles.z, 1);
         log += Then("run 70");
         Assert.Equal(new[] { "tick", "tock" }, Regex.Matches(log, "(t..k) plays on Clock").Select(m => m.Groups[1].Value).Order());
+        // Past midnight the hands go round again.
+        Find<ClockController>().SetTime(23, 59, 59);
+        Assert.DoesNotContain("Exception", Then("run 120"));
+        Assert.Equal(0, Named("MinuteHand").localRotation.eulerAngles.z, 1);
     }
 
     [Fact]
