@@ -80,21 +80,19 @@ public class ClockController : MonoBehaviour {
 
     public int GetTotalSeconds() {
         // The cast drops the fraction of a second.
-        int NewSeconds = (int)theTimeInSeconds;
-
-        return NewSeconds;
+        return (int)theTimeInSeconds;
     }
 
     public int GetTimeSeconds() {
-        return (int)time.Seconds;
+        return time.Seconds;
     }
 
     public int GetTimeMinutes() {
-        return (int)time.Minutes;
+        return time.Minutes;
     }
 
     public int GetTimeHours() {
-        return (int)time.Hours;
+        return time.Hours;
     }
 
     private void ClockUpdate() {
