@@ -40,7 +40,7 @@ public class DrinkSpawn : MonoBehaviour {
     public void SpawnDrink() {
 
         // Spawn the drink
-        GameObject NewDrink = GameObject.Instantiate(DrinkToSpawn) as GameObject;
+        GameObject NewDrink = GameObject.Instantiate(DrinkToSpawn);
 
         // Move it into position
         NewDrink.transform.position = transform.position;

@@ -33,7 +33,7 @@ public class GlassController : MonoBehaviour {
 		// most.
 		if(timeKeeper > m_pourRate && shouldPour) {
 			Debug.Log("pouring");
-			var keep = Instantiate(m_boozeBall,m_pourHeight.transform.position,Quaternion.identity) as GameObject;
+			var keep = Instantiate(m_boozeBall,m_pourHeight.transform.position,Quaternion.identity);
 			keepBoozeBalls.Add(keep);
 			timeKeeper = 0;
 			count++;
@@ -79,7 +79,7 @@ public class GlassController : MonoBehaviour {
 		
 		// DeltaAngle is signed, so its size is tested: a tilt past 90 degrees either way spills.
 		if(Mathf.Abs(Mathf.DeltaAngle(cur.x,0)) > 90 || Mathf.Abs(Mathf.DeltaAngle(cur.z,0)) > 90) {
-			var keep = Instantiate(m_boozeBall,m_SpillPoint.transform.position,Quaternion.identity) as GameObject;
+			var keep = Instantiate(m_boozeBall,m_SpillPoint.transform.position,Quaternion.identity);
 			keep.GetComponent<BoozeBalls>().sway = sway;
 			// Count goes down per spilled ball, so spilling stops when the poured count is used
 			// up.
