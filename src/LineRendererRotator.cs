@@ -21,8 +21,6 @@ public class LineRendererRotator : MonoBehaviour {
 
         LineRenderer lineRend = GetComponent<LineRenderer>();
 
-        RaycastHit hit;
-
         if (timeKeeper > turnDelay) {
             // Slerp uses a small fraction here, so the new end point stays close to the first
             // random vector. Its z is always 100.

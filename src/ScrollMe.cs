@@ -15,7 +15,6 @@ public class ScrollMe : MonoBehaviour {
 	void Update () {
 		// The offset grows without bound; the value keeps rising the longer the scene runs.
 		offset += Time.deltaTime * animationRate;
-		Vector2 yea = new Vector2(offset,0f);
-		toScroll.SetTextureOffset("_MainTex",yea);
+		toScroll.SetTextureOffset("_MainTex",new Vector2(offset,0f));
 	}
 }
