@@ -240,7 +240,7 @@ public class Bartender : MonoBehaviour {
         SetState(BartenderState.MakingDrink);
         FetchObject = PointingAt;
 
-        return true; ;
+        return true;
     }
 
     public void SetState(BartenderState state) {
