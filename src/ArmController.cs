@@ -14,7 +14,7 @@ public class ArmController : MonoBehaviour {
 
     public bool IsWaving = false;
 
-    private float CurrentElbowRotation = 0;
+    private float LastWristZ = 0;
 
     public float WaveTimer = 0;
 
@@ -74,7 +74,7 @@ public class ArmController : MonoBehaviour {
         {
             // This adds up how far the wrist axis moves each frame. The axis runs from -1 to 1, so
             // one full swing adds 2, and passing 5 takes about three swings.
-            WaveTimer += Mathf.Abs(WristZ - CurrentElbowRotation);
+            WaveTimer += Mathf.Abs(WristZ - LastWristZ);
 
             bool Waved = WaveTimer > 5;
 
@@ -96,7 +96,7 @@ public class ArmController : MonoBehaviour {
         }
 
         // This must run after the wave sum so the next frame measures only its own change.
-        CurrentElbowRotation = WristZ;
+        LastWristZ = WristZ;
 
     }
 }
